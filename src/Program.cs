@@ -95,9 +95,10 @@ namespace AppStart
                 return;
             }
 
-            // The first character of the system directory is its drive letter, e.g. "C"; the
+            // The first character of the system directory is its drive letter, e.g. "C" (empty
+            // where there is no system directory, and then the warning does not apply); the
             // warning applies only from version 6.2 on.
-            string UserDrive = Environment.SystemDirectory.Substring(0, 1);
+            string UserDrive = Environment.SystemDirectory.Substring(0, Math.Min(1, Environment.SystemDirectory.Length));
             if (basePath.Substring(0, 1) == UserDrive && Environment.OSVersion.Version >= new Version(6, 2))
             {
                 if (MessageBox.Show("检测到您的软件在系统盘下运行，可能会导致部分功能失效。若出现这种情况，请将软件文件夹移动到非系统盘下使用！", "信息提示", MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk) == DialogResult.No)
@@ -149,6 +150,7 @@ namespace AppStart
             // returns.
             AppDomain.CurrentDomain.UnhandledException +=
                 new UnhandledExceptionEventHandler(CurrentDomain_UnhandledException);
+            LoginService.LoginOutEvent += LoginService_LoginOutEvent;
             PathService.InitService(Application.StartupPath, "Public");
             Application.EnableVisualStyles();
             // Must also run before the first window is created, or it throws.
