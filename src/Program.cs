@@ -166,7 +166,6 @@ namespace AppStart
                     {
                         if (f.ShowDialog() == DialogResult.OK)
                         {
-                            mainform = new YYProject.MainForm();
                             using (mainform = new YYProject.MainForm(f.Account))
                             {
                                 // Blocks until the main form closes; Main then returns and the
